@@ -64,13 +64,13 @@ public class GameManager : MonoBehaviour
                 {
                     AudioManager.Instance.Play("sfx_time_pressure");
                 }
-                CheckInput();
                 SetCanvasPoints();
                 foreach (var items in m_Containers)
                 {
                     m_Score += items.CheckContainer();
                 }
             }
+            CheckInput();
             yield return null;
         }
     }

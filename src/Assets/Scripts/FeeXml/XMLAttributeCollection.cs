@@ -1,0 +1,7 @@
+namespace Dralavia.Xml
+{
+    public
+    class XmlAttributeCollection : XmlNodeList
+    {
+    }
+}
