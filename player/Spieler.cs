@@ -107,11 +107,12 @@ public static class Spieler
         return null;
     }
 
-    // NAME or NAME(Clone); NAME#k the k-th in look's list, else the first that the mouse can reach
+    // NAME or NAME(Clone), else a name that begins with NAME; NAME#k the k-th in look's list, else the first that the mouse can reach
     static GameObject Finde(string name)
     {
         string[] teile = name.Split('#');
         List<GameObject> treffer = Gelistet().Where(go => go.name == teile[0] || go.name == teile[0] + "(Clone)").ToList();
+        if (treffer.Count == 0) treffer = Gelistet().Where(go => go.name.StartsWith(teile[0])).ToList();
         GameObject ziel = teile.Length > 1 ? treffer.ElementAtOrDefault(int.Parse(teile[1]) - 1)
             : treffer.FirstOrDefault(Erreichbar) ?? treffer.FirstOrDefault();
         if (ziel == null) throw new ArgumentException("no active object " + name);

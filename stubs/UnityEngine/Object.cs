@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        public virtual string name { get; set; }
         [NonSerialized] internal bool m_Destroyed;
 
         public static bool operator ==(Object a, Object b)
@@ -124,6 +124,7 @@ namespace UnityEngine
         [NonSerialized] internal GameObject m_GameObject;
 
         public GameObject gameObject { get { return m_GameObject; } }
+        public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
         public Transform transform { get { return m_GameObject.transform; } }
         public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 

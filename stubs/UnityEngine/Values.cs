@@ -16,8 +16,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-
-        public override string ToString() { return "(" + x.ToString("0.0") + ", " + y.ToString("0.0") + ", " + z.ToString("0.0") + ")"; }
     }
 
     public struct Quaternion
@@ -49,7 +47,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        static readonly System.Random s_Random = new System.Random();
+        static System.Random s_Random = new System.Random();
+        public static void InitState(int seed) { s_Random = new System.Random(seed); }
         public static int Range(int min, int max) { return max <= min ? min : s_Random.Next(min, max); }
     }
 

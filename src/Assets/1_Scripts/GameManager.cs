@@ -57,6 +57,7 @@ public class GameManager : MonoBehaviour
     {
         while(m_PlayTime >= 1)
         {
+            CheckInput();
             if (!m_pause)
             {
                 m_PlayTime -= Time.deltaTime;
@@ -70,7 +71,6 @@ public class GameManager : MonoBehaviour
                     m_Score += items.CheckContainer();
                 }
             }
-            CheckInput();
             yield return null;
         }
     }

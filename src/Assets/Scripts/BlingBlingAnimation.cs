@@ -20,6 +20,7 @@ public class BlingBlingAnimation : MonoBehaviour
 
     void OnEnable()
     {
+        frameToSelect = 0;
         StartCoroutine(UpdateFrame());
     }
 
