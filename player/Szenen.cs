@@ -227,6 +227,7 @@ public static class Szenen
         Knopf("Submit", ende.transform, 0f, -0.5f, "Submit", 42);
         ende.SetActive(false);
 
+        spiel.m_FailedSprite = new Sprite();
         spiel.m_FadePlane = Neu("FadePlane", null, 0f, 0f, -1.5f);
         spiel.m_FadePlane.AddComponent<SpriteRenderer>();
         spiel.m_requester = Frage(out spiel.m_requsterTxt);
