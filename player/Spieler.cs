@@ -49,9 +49,10 @@ public static class Spieler
                     break;
                 case "drag":
                     Maus(Finde(teile[1]), true, true, false);
+                    GameObject ziel = Finde(teile[2]);
                     for (int i = 0; i < 3; i++)
                     {
-                        Maus(Finde(teile[2]), false, true, false);
+                        Maus(ziel, false, true, false);
                     }
                     Bild(false, false, true);
                     break;
@@ -111,8 +112,9 @@ public static class Spieler
     static GameObject Finde(string name)
     {
         string[] teile = name.Split('#');
-        List<GameObject> treffer = Gelistet().Where(go => go.name == teile[0] || go.name == teile[0] + "(Clone)").ToList();
-        if (treffer.Count == 0) treffer = Gelistet().Where(go => go.name.StartsWith(teile[0])).ToList();
+        List<GameObject> gelistet = Gelistet();
+        List<GameObject> treffer = gelistet.Where(go => go.name == teile[0] || go.name == teile[0] + "(Clone)").ToList();
+        if (treffer.Count == 0) treffer = gelistet.Where(go => go.name.StartsWith(teile[0])).ToList();
         GameObject ziel = teile.Length > 1 ? treffer.ElementAtOrDefault(int.Parse(teile[1]) - 1)
             : treffer.FirstOrDefault(Erreichbar) ?? treffer.FirstOrDefault();
         if (ziel == null) throw new ArgumentException("no active object " + name);
