@@ -44,8 +44,16 @@ public class RegelnTests
             Assert.True(fass.GetComponent<YellowBarrelAnim>().enabled);
         }
         Assert.True(erstes.GetComponent<YellowBarrelAnim>().enabled);
-        Assert.False(container.FillContainer(Fass("6.1A")));
+        GameObject abgewiesen = Fass("6.1A");
+        Assert.False(container.FillContainer(abgewiesen));
         Assert.True(container.FillContainer(Fass("8A")));
+        // as GameManager does: emptied, the refused barrel goes in alone and counts for no later yellow pair
+        container.ResetWithoutFade();
+        container.FillContainer(abgewiesen);
+        for (int i = 0; i < 5; i++)
+        {
+            Assert.True(container.FillContainer(Fass(i % 2 == 0 ? "5.1B" : "8A")));
+        }
     }
 
     [Fact]

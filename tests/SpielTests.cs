@@ -153,6 +153,9 @@ public class SpielTests
         HighScoreManager.Instance.AddHighscore(new Highscore("Bert", 300), 0);
         HighScoreManager.Instance.AddHighscore(new Highscore("Cleo", 200), 1);
         Welt.Tu("wait 0.1", "click Highscore", "wait 0.1");
+        // a second list screen and requester that wake leave the first ones in charge
+        new GameObject("ZweiteListe").AddComponent<ShowHighscore>();
+        new GameObject("ZweiteFrage").AddComponent<CRequesterDialog>();
         Assert.EndsWith("\"120\"", Welt.Zeile("PlayTime"));
         Welt.Tu("click ScoreBack", "click ScoreBack");
         Assert.EndsWith("\"60\"", Welt.Zeile("PlayTime"));

@@ -15,6 +15,7 @@ public class CRequesterDialog : MonoBehaviour
         if (Instance != null)
         {
             DestroyImmediate(this);
+            return;
         }
         Instance    =   this;
 

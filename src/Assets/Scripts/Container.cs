@@ -143,10 +143,9 @@ public class Container : MonoBehaviour {
             if (coolbarrel.CheckYellowCombination(id))
             {
                 bolYellow = true;
-                coolbarrel.m_Yellow = true;
+                allYellow.Add(coolbarrel);
             }
-
-            if (coolbarrel.m_Yellow == true)
+            else if (coolbarrel.m_Yellow == true)
             {
                 allYellow.Add(coolbarrel);
             }
@@ -154,7 +153,6 @@ public class Container : MonoBehaviour {
 
         if (bolYellow)
         {
-			barrel.GetComponent<Barrel>().m_Yellow = true;
 			yellowPoints += 200;
 			
 			foreach(Barrel b in allYellow)
@@ -172,8 +170,10 @@ public class Container : MonoBehaviour {
 			
 			if(yellowPoints <= 1000)
 			{
+				barrel.GetComponent<Barrel>().m_Yellow = true;
 				foreach(Barrel barr in allYellow)
 				{
+					barr.m_Yellow = true;
 					barr.GetComponent<YellowBarrelAnim>().enabled = true;
 				}
 				ok = true;

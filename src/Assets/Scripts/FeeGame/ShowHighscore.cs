@@ -19,6 +19,7 @@ public class ShowHighscore : MonoBehaviour
         if (Instance != null)
         {
             DestroyImmediate(this);
+            return;
         }
 
         Instance = this;
