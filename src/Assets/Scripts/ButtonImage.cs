@@ -78,7 +78,7 @@ public class ButtonImage : MonoBehaviour
     }
 
 
-    public void ChagenState(bool _toggle)
+    public void ChangeState(bool _toggle)
     {
         m_isToggle = _toggle;
 

@@ -29,11 +29,11 @@ public class ToggleChange : MonoBehaviour {
 		{
 			if(_btnId == i)
 			{
-				transform.GetChild(i).GetComponent<ButtonImage>().ChagenState(true);
+				transform.GetChild(i).GetComponent<ButtonImage>().ChangeState(true);
 			}	
 			else
 			{
-				transform.GetChild(i).GetComponent<ButtonImage>().ChagenState(false);
+				transform.GetChild(i).GetComponent<ButtonImage>().ChangeState(false);
 			}
 		}
 	}

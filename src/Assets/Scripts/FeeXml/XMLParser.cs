@@ -267,7 +267,7 @@ namespace Dralavia.Xml
                         // Go to next > aka start of following closing tag
                         while (_Content[++i] != GT);
 
-                        bool isWhitespace = false;
+                        bool hasText = false;
                         for (int ii = 0; ii < content.Length; ++ii)
                         {
                             char iC = content[ii];
@@ -278,12 +278,12 @@ namespace Dralavia.Xml
                             }
                             else
                             {
-                                isWhitespace = true;
+                                hasText = true;
                                 break;
                             }
                         }
 
-                        if (isWhitespace)
+                        if (hasText)
                         {
                             newNode.Text = content.Replace("&amp;", "&");
                         }
