@@ -31,7 +31,6 @@ public class CRequesterDialog : MonoBehaviour
             ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             if (Physics.Raycast(ray, out hit))
             {
-                GameObject obj = hit.transform.gameObject;
                 if (hit.transform.gameObject.tag == "btnYes")
                 {
                     AudioManager.Instance.Play("sfx_buttonclick");

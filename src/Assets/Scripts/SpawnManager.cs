@@ -19,7 +19,7 @@ public class SpawnManager : MonoBehaviour
         for (int i = 1; i < 6;i++)
         {
             int index = Random.Range(0, m_Faesser.Length);
-            m_Go = (GameObject)Instantiate(m_Faesser[index], this.transform.position, Quaternion.identity);
+            m_Go = Instantiate(m_Faesser[index], this.transform.position, Quaternion.identity);
             m_Go.transform.localPosition = transform.position + new Vector3(Globals.barrelSpawnTime * Globals.barrelSpeed, 0, 0) * i;
             m_Go.transform.parent = m_Root.transform;
         }
@@ -33,7 +33,7 @@ public class SpawnManager : MonoBehaviour
         {
             m_timer = 0;
             int index = Random.Range(0, m_Faesser.Length);
-            m_Go = (GameObject)Instantiate(m_Faesser[index], this.transform.position, Quaternion.identity);
+            m_Go = Instantiate(m_Faesser[index], this.transform.position, Quaternion.identity);
             m_Go.transform.localPosition = transform.position;
             m_Go.transform.parent = m_Root.transform;
         }

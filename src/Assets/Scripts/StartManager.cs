@@ -114,7 +114,7 @@ public class StartManager : MonoBehaviour {
                     AudioManager.Instance.Play("sfx_buttonclick");
                     hit.transform.GetComponent<ButtonImage>().Toggle();
 
-                    CRequesterDialog.Instance.ShowRequester     (GameManager.RequestTyp.DeleteAllScoreList, -1);
+                    CRequesterDialog.Instance.ShowRequester(GameManager.RequestTyp.DeleteAllScoreList, -1);
                 }
             }
         }

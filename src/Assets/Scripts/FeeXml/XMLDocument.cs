@@ -1,10 +1,6 @@
 using UnityEngine;
 
-#if NETFX_CORE
 using System.IO;
-#else
-using System.IO;
-#endif
 
 using System.Threading;
 using System;
@@ -64,8 +60,7 @@ namespace Dralavia.Xml
 
         public void Load(string _Path, bool binary, bool compressed)
         {
-            TextAsset textAsset = null;
-            textAsset = CDralaviaFileLoader.Instance.LoadFile<TextAsset>(CDralaviaFileLoader.LoadMode.Resources, _Path, typeof(TextAsset));
+            TextAsset textAsset = CDralaviaFileLoader.Instance.LoadFile<TextAsset>(CDralaviaFileLoader.LoadMode.Resources, _Path, typeof(TextAsset));
             if (binary)
             {      
                 LoadBinary(textAsset.bytes, compressed);
@@ -177,8 +172,7 @@ namespace Dralavia.Xml
                 return m_Root.GetElementsByTagName(_Name);
 
             // Should not happen
-            XmlNodeList xmllist = new XmlNodeList();
-            return xmllist;
+            return new XmlNodeList();
         }
 		
         public XmlElement DocumentElement

@@ -1,9 +1,5 @@
 using UnityEngine;
 
-#if NETFX_CORE
-#else
-#endif
-
 using System;
 
 
